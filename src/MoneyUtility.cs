@@ -13,7 +13,7 @@ public static class MoneyUtility
     public static string Money2Show(this long money)
     {
         int i = -1;
-        for (; money >= 1000 && i <= 4; money /= 1000, i++) ;
+        for (; money >= 1000 && i < 4; money /= 1000, i++) ;
         return money + ((i>=0) ? Tail[i].ToString() : string.Empty);
     }
 
