@@ -33,10 +33,10 @@ public static class Host
         var console = Console.Out;
         var output = new StringWriter();
         Console.SetOut(output);
+        int frames = 1;
         try
         {
             var parts = line.Split(' ', 3);
-            int frames = 1;
             switch (parts[0])
             {
                 case "click":
@@ -60,14 +60,14 @@ public static class Host
                 default:
                     throw new ArgumentException("未知命令: " + line);
             }
-            for (int i = 0; i < frames && !TJApp.quit; i++)
-            {
-                World.Frame();
-            }
         }
         catch (Exception e)
         {
             Console.WriteLine((e.InnerException ?? e).Message);
+        }
+        for (int i = 0; i < frames && !TJApp.quit; i++)
+        {
+            World.Frame();
         }
         foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => shown.GetValueOrDefault(t, "") != t.text))
         {

@@ -72,6 +72,7 @@ public static class Scenes
         var moneyUI = Add<MoneyUI>("MoneyUI", canvas);
         moneyUI.moneyText = moneyUI.gameObject.AddComponent<Text>();
         moneyUI.effectPerfab = Obj("Effect", moneyUI.transform, 0, false);
+        moneyUI.effectPerfab.AddComponent<Image>();
         moneyUI.effectPosA = Obj("PosA", moneyUI.transform, -4).transform;
         moneyUI.effectPosA2 = Obj("PosA2", moneyUI.transform, -2).transform;
         moneyUI.effectPosB = Obj("PosB", moneyUI.transform, 2).transform;

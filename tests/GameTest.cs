@@ -19,6 +19,13 @@ public abstract class GameTest
         return Host.Begin();
     }
 
+    /// <summary>A new game, through the intro, up to "Game1".</summary>
+    protected static void NewGame()
+    {
+        Start();
+        Run("click Canvas/Start", "wait 4", "click Intro/Next", "wait 4", "click Intro/Next");
+    }
+
     protected static string Run(params string[] commands) => string.Concat(commands.Select(Host.Run));
 
     protected static T Find<T>(string path) => GameObject.Find(path).GetComponent<T>();

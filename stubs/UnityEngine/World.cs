@@ -99,6 +99,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A script's exception is logged, as Unity does, and the game goes on.</summary>
+        internal static void Log(Exception e) => Debug.LogError(e.GetType().Name + ": " + e.Message);
+
         /// <summary>Calls a message method found by name on the script's class, most-derived first.</summary>
         internal static void Send(Component c, string message, object arg = null)
         {
@@ -111,9 +114,16 @@ namespace UnityEngine
                 }
                 methods[key] = m;
             }
-            if (m != null && m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, arg == null ? null : new[] { arg }, null) is IEnumerator e)
+            try
             {
-                StartCoroutine((MonoBehaviour)c, e);
+                if (m != null && m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, arg == null ? null : new[] { arg }, null) is IEnumerator e)
+                {
+                    StartCoroutine((MonoBehaviour)c, e);
+                }
+            }
+            catch (Exception e)
+            {
+                Log(e);
             }
         }
 
@@ -168,8 +178,16 @@ namespace UnityEngine
                 {
                     return true;
                 }
-                if (!routine.MoveNext())
+                try
                 {
+                    if (!routine.MoveNext())
+                    {
+                        return false;
+                    }
+                }
+                catch (Exception e)
+                {
+                    Log(e);
                     return false;
                 }
                 int start = frame;
