@@ -20,10 +20,10 @@ public abstract class GameTest
     }
 
     /// <summary>A new game, through the intro, up to "Game1".</summary>
-    protected static void NewGame()
+    protected static string NewGame()
     {
         Start();
-        Run("click Canvas/Start", "wait 4", "click Intro/Next", "wait 4", "click Intro/Next");
+        return Run("click Canvas/Start", "wait 4", "click Intro/Next", "wait 4", "click Intro/Next");
     }
 
     protected static string Run(params string[] commands) => string.Concat(commands.Select(Host.Run));
