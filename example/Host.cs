@@ -80,5 +80,5 @@ public static class Host
 
     static GameObject Find(string path) => GameObject.Find(path) ?? throw new ArgumentException("找不到: " + path);
 
-    public static string PathOf(Transform t) => t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
+    static string PathOf(Transform t) => t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
 }

@@ -28,8 +28,6 @@ namespace UnityEngine
             {
                 Object.Destroy(g);
             }
-            routines.Clear();
-            contacts.Clear();
             PlayerPrefs.Load();
         }
 
