@@ -53,9 +53,10 @@ public static class Host
                     break;
                 case "menu":
                     var target = Find(parts[1]);
-                    var script = target.GetComponentsInChildren<MonoBehaviour>().First(c => c.gameObject == target
-                        && c.GetType().GetMethods().Any(m => m.GetCustomAttribute<ContextMenu>()?.menuItem == parts[2]));
-                    script.GetType().GetMethods().First(m => m.GetCustomAttribute<ContextMenu>()?.menuItem == parts[2]).Invoke(script, null);
+                    var (script, item) = target.GetComponentsInChildren<MonoBehaviour>().Where(c => c.gameObject == target)
+                        .SelectMany(c => c.GetType().GetMethods().Select(m => (c, m)))
+                        .First(q => q.m.GetCustomAttribute<ContextMenu>()?.menuItem == parts[2]);
+                    item.Invoke(script, null);
                     break;
                 default:
                     throw new ArgumentException("未知命令: " + line);
