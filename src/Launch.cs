@@ -40,13 +40,19 @@ public class Launch : MonoBehaviour
         NoSaveData.Invoke();
     }
     /// <summary>
-    /// Editor shortcut that loads synchronously. LoadScene only completes on the next frame.
+    /// Editor shortcut that loads synchronously. LoadScene only completes on the next frame, so the
+    /// saved state is applied one frame later.
     /// </summary>
     [ContextMenu("GameLaunchLoad")]
     public void GameLaunchLoad()
     {
         string sceneName = SingleMono<GameManager>.Instance.saveData.levelSceneName;
         SceneManager.LoadScene(sceneName);
+        SingleMono<GameManager>.Instance.StartCoroutine(LoadSceneObjNextFrame());
+    }
+    IEnumerator LoadSceneObjNextFrame()
+    {
+        yield return null;
         SingleMono<GameManager>.Instance.saveData.LoadSceneObj();
     }
 }

@@ -49,11 +49,12 @@ public class StartTest : GameTest
     public void MenuItemsSaveLoadClearAndLaunch()
     {
         NewGame();
-        Run("click Canvas/Money9000000", "menu GameManager Save", "click Canvas/Money9000000", "menu GameManager Load");
-        Assert.Equal(9000000, Data.Money);
+        Run("click Canvas/Money9000000", "click Game/Floor1/Upgrade", "menu GameManager Save", "click Canvas/Money9000000", "menu GameManager Load");
+        Assert.Equal(8999900, Data.Money);
         Start(keepSave: true);
-        Run("menu Launch GameLaunchLoad");
+        Run("menu Launch GameLaunchLoad", "wait 0.1");
         Assert.Equal("Game1", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Find<WorkSpace>("Game/Floor1").level);
         Run("menu GameManager Clear");
         Assert.False(PlayerPrefs.HasKey("SaveData"));
         Start(keepSave: true);
