@@ -130,9 +130,7 @@ public class GameManager : SingleMonoDontDestroyOnLoad<GameManager>
         static Upgradable[] SearchAllUpgradables()
         {
             // Only finds Upgradables that are active in the loaded scene.
-            var ups0 = GameObject.FindObjectsOfType<Upgradable>();
-            var ups = ups0.OrderBy(q => q.saveDataIndex).ToArray();
-            return ups;
+            return GameObject.FindObjectsOfType<Upgradable>().OrderBy(q => q.saveDataIndex).ToArray();
         }
 
         internal void LoadData()

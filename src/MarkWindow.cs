@@ -20,7 +20,7 @@ public class MarkWindow : SingleMono<MarkWindow>
             }
         }
         TJSDKBase.Instance.RateGame(SingleMono<GameManager>.Instance.channel);
-        SingleMono<GameManager>.Instance.saveData.MoneyAddWithEffect(50000);
+        data.MoneyAddWithEffect(50000);
         data.marked = true;
         // Saves at once so the reward and the marked flag survive a quit.
         data.Save();
