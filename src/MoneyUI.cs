@@ -57,7 +57,7 @@ public class MoneyUI : MonoBehaviour
     /// </summary>
     IEnumerator EffectProcess(int effectPos)
     {
-        long rValue = SingleMono<GameManager>.Instance.saveData.Money;
+        long total = SingleMono<GameManager>.Instance.saveData.Money;
         var ins = Instantiate(effectPerfab, transform);
         // Any position other than 1 starts from effectPosA2.
         var posA = effectPos == 1 ? effectPosA : effectPosA2;
@@ -71,6 +71,6 @@ public class MoneyUI : MonoBehaviour
             ins.transform.position = Vector3.Lerp(posA.position, effectPosB.position, t / effectDuring);
         }
         Destroy(ins);
-        this.moneyText.text = rValue.Money2Show();
+        this.moneyText.text = total.Money2Show();
     }
 }
