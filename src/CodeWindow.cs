@@ -11,12 +11,14 @@ public class CodeWindow : MonoBehaviour
     [Serializable] public class CodeStr
     {
         public string head;
-        public Vector2Int range;
-        public float moneyP;
         /// <summary>
-        /// range is inclusive at both ends. moneyP multiplies current money, and 0 means no coin
-        /// reward.
+        /// Inclusive at both ends.
         /// </summary>
+        public Vector2Int range;
+        /// <summary>
+        /// Multiplies current money, and 0 means no coin reward.
+        /// </summary>
+        public float moneyP;
         public bool unLockNextFloor;
     }
     public CodeStr[] codeStrs;
